@@ -29,7 +29,7 @@ namespace ColonizationGame.Models.Core
                 BuildingEffect effect =
                     BuildingEffectsCatalog.GetEffect(buildingInstance.Type);
 
-                if (effect.Category != BuildingCategory.RawResource) continue;
+                if (effect.Category != BuildingCategory.Resource) continue;
                 if (effect.ResourceBoostCommodity == null) continue;
 
                 if (TerrainToCommodity(tile.Terrain) ==
@@ -141,7 +141,7 @@ namespace ColonizationGame.Models.Core
             desc.Line1 = $"Houses {level} workers.";
 
             // RAW BUILDINGS
-            if (effect.Category == BuildingCategory.RawResource)
+            if (effect.Category == BuildingCategory.Resource)
             {
                 if (effect.ResourceBoostCommodity != null)
                 {

@@ -270,7 +270,7 @@ namespace ColonizationGame.Models.Core
             bool aIsAnd, 
             ref int orlossCount, ref int orlossTotal, ref System.Text.StringBuilder sbOrLoss, out string errmsg)
         {
-            GameState.PlayerKey playerKey = GameState.GetPlayerKeyFromSideValue(aSide);
+            string playerKey = GameState.GetPlayerKeyFromSideValue(aSide);
             errmsg = null;
             List<ColonizationGame.Models.Map.Tile> allExploredSquares;
             switch (this.VType)

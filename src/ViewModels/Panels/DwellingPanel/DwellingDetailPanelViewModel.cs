@@ -27,7 +27,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 
     /// <summary>
     /// Detail panel for one dwelling. The constructor fills every collection once; later refreshes
-    /// add to or recalculate these same instances.
+    /// refill or recalculate these same instances.
     /// </summary>
     public sealed class DwellingDetailPanelViewModel : ViewModelBase, IPanelViewModel
     {
@@ -605,7 +605,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
         private bool IsResourceBuilding(BuildingType type)
         {
             return
-                type == BuildingType.Farm ||
+                type == BuildingType.Grocery ||
                 type == BuildingType.Furrier ||
                 type == BuildingType.Smelter ||
                 type == BuildingType.Sawmill ||
@@ -614,10 +614,16 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
         }
 
         /// <summary>
-        /// Each of these steps adds to its collections without clearing them first.
+        /// The lists these steps add to are cleared first, so each entry appears once.
         /// </summary>
         internal void RefreshDwelling()
         {
+            LaborPoolSlots.Clear();
+            ResourceBuildings.Clear();
+            Homes.Clear();
+            ManufacturingBuildings.Clear();
+            BuildQueue.Clear();
+
             RefreshCommodities();
             InitializeColonists();
             InitializeBuildings();

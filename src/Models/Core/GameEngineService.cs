@@ -67,7 +67,6 @@ namespace ColonizationGame.Models.Core
                 state.Europe.AvailableImmigrants.Add(NewImmigrant());
 
             State = state;
-            state.Log.Add("A new game begins.");
         }
 
         private Dwelling FoundDwelling(GameState state, int x, int y)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using ColonizationGame.Models.Core;
+using ColonizationGame.Models.Dwellings;
 using ColonizationGame.Models.Europe;
 using ColonizationGame.ViewModels.Common;
 using ColonizationGame.ViewModels.Panels.Common;
@@ -72,7 +73,7 @@ namespace ColonizationGame.ViewModels.Panels.EuropePanel
                 Dwellings.Add(new DwellingViewModel(d));
         }
 
-        private void Trade(Func<GameState, TradeGood, Models.Dwellings.Dwelling, int, bool> deal)
+        private void Trade(Func<GameState, TradeGood, Dwelling, int, bool> deal)
         {
             // A good and a dwelling must be chosen. Otherwise nothing happens.
             if (SelectedGood == null || SelectedDwelling == null) return;

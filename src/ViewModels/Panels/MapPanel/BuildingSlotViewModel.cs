@@ -6,7 +6,7 @@ namespace ColonizationGame.ViewModels.Panels.MapPanel
     /// <summary>
     /// One worker position drawn over a building tile image.
     /// </summary>
-    public sealed class BuildingSlotViewModel : ViewModelBase
+    public class BuildingSlotViewModel : ViewModelBase
     {
         public BuildingSlotViewModel(int index, Rect bounds)
         {

@@ -14,7 +14,7 @@ namespace ColonizationGame.Models.Core
         #region Tile Base Output
 
         /// <summary>
-        /// Gives one worker's tile yield, multiplied by every RawResource building whose boost
+        /// Gives one worker's tile yield, multiplied by every Resource building whose boost
         /// commodity matches the tile's commodity. A null dwelling gives the unboosted yield.
         /// </summary>
         public int CalculateTileOutput(Tile tile, Colonist worker, Dwelling dwelling)
@@ -195,7 +195,7 @@ namespace ColonizationGame.Models.Core
             // Unknown category fallback
             desc.Line2 = $"{effect.Category} building.";
 
-            // Categories other than RawResource and Manufacturing get only a generic second line.
+            // Categories other than Resource and Manufacturing get only a generic second line.
             return desc;
         }
 

@@ -205,8 +205,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 
         /// <summary>
         /// The colonist leaves the source before joining the target, so a move within one building
-        /// frees the slot first. A source that is neither a job tile nor a building tile has
-        /// nothing removed.
+        /// frees the slot first. A colonist taken from the labor pool leaves LaborPoolSlots.
         /// </summary>
         private void MoveColonist(MoveColonistRequest req)
         {
@@ -226,6 +225,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
                     srcBld.RemoveColonist(req.Colonist);
                     break;
             }
+            LaborPoolSlots.Remove(req.Colonist);
 
             // Assign to target
             switch (req.TargetSlot)
@@ -274,19 +274,19 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
             return null;
         }
         /// <summary>
-        /// Only each building's first occupant (AssignedColonist) is compared, by reference.
+        /// Every colonist in each building's AssignedColonists is compared, by reference.
         /// </summary>
         public DwellingBuildingTileViewModel FindBuildingTileViewModelForColonist(ColonistViewModel colonist)
         {
             foreach (var b in ManufacturingBuildings)
             {
-                if (ReferenceEquals(b.AssignedColonist, colonist))
+                if (b.AssignedColonists.Contains(colonist))
                     return b;
             }
 
             foreach (var b in Homes)
             {
-                if (ReferenceEquals(b.AssignedColonist, colonist))
+                if (b.AssignedColonists.Contains(colonist))
                     return b;
             }
 
@@ -478,8 +478,8 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 
         /// <summary>
         /// A colonist with an AssignedTile joins the slot with those coordinates, or appears
-        /// nowhere when no slot matches. One without it joins LaborPoolSlots; MoveColonist clears
-        /// AssignedTile for building workers, so they land here too.
+        /// nowhere when no slot matches. One without it joins LaborPoolSlots, unless it is one of
+        /// the Workers of the dwelling's buildings.
         /// </summary>
         public void InitializeColonists()
         {
@@ -502,7 +502,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
                         }
                     }
                 }
-                else
+                else if (!_model.Buildings.Any(b => b.Workers.Contains(c)))
                 {
                     LaborPoolSlots.Add(vm);
                 }

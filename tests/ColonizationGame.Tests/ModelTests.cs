@@ -173,5 +173,31 @@ namespace ColonizationGame.Tests
             Assert.True(state.EndGameCheck());
             Assert.Equal(VictoryCondition.GameEndType.OR_LOSS, state.LastEndType);
         }
+
+        [Fact]
+        public void ColonistIcons_DifferForEveryType()
+        {
+            var paths = System.Enum.GetValues<ColonistType>()
+                .Select(t => new ViewModels.Common.ColonistViewModel(new Colonist(t)).IconPath).ToList();
+
+            Assert.Equal(paths.Count, paths.Distinct().Count());
+        }
+
+        [Fact]
+        public void OrGroup_IsMetByOneOfItsGoals_AndGroupNeedsAll()
+        {
+            var state = StateWithDwelling(out _);
+            state.VictoryConditions = new System.Collections.Generic.List<VictoryCondition>
+            {
+                new VictoryCondition(VictoryCondition.VictoryType.SQUARESEXPLORED, VictoryCondition.GameEndType.OR_MAJOR, 0),
+                new VictoryCondition(VictoryCondition.VictoryType.SURVIVEUNTIL, VictoryCondition.GameEndType.OR_MAJOR, 99),
+                new VictoryCondition(VictoryCondition.VictoryType.SQUARESEXPLORED, VictoryCondition.GameEndType.AND_MINOR, 0),
+                new VictoryCondition(VictoryCondition.VictoryType.SURVIVEUNTIL, VictoryCondition.GameEndType.AND_MINOR, 99),
+            };
+
+            Assert.Equal(VictoryCondition.GameEndType.OR_MAJOR, VictoryCondition.GetResultProgress(state, state.HumanSide, out _));
+            state.VictoryConditions.RemoveRange(0, 2);
+            Assert.Equal(VictoryCondition.GameEndType.NONE, VictoryCondition.GetResultProgress(state, state.HumanSide, out _));
+        }
     }
 }

@@ -90,8 +90,8 @@ namespace ColonizationGame.Models.Core
 
         /// <summary>
         /// Sorts every goal into its outcome group and counts how many are met. Returns the highest
-        /// outcome whose whole group is met. aResult gets one progress line per group that holds a
-        /// measurable goal. Returns NONE when no group is complete.
+        /// outcome whose group is met. aResult gets one progress line per group that holds a
+        /// measurable goal. Returns NONE when no group is met.
         /// </summary>
         public static GameEndType GetResultProgress(GameState state, GameState.Side aSide,
             out List<String> aResult)
@@ -169,25 +169,25 @@ namespace ColonizationGame.Models.Core
             // caller gets an empty list.
             if (orLossCount > 0)
                 return VictoryCondition.GameEndType.OR_LOSS;
-            // A group counts only when every goal in it is met (count >= total). OR and AND groups
-            // use the same test; aIsAnd only changes the joining word in the text. Example: two
-            // OR_MAJOR goals with one met give 1/2 and no major outcome.
+            // An OR group is met by any one of its goals (count > 0); an AND group only when every
+            // goal in it is met (count >= total). Example: two OR_MAJOR goals with one met give a
+            // major outcome.
             if (orMajorTotal > 0)
             {
                 aResult.Add("Major: " + sbOrMajor?.ToString());
-                if (orMajorCount >= orMajorTotal)
+                if (orMajorCount > 0)
                     endgame = UpdOverallSuccess(endgame, GameEndType.OR_MAJOR);
             }
             if (orModerateTotal > 0)
             {
                 aResult.Add("Moderate: " + sbOrModerate?.ToString());
-                if (orModerateCount >= orModerateTotal)
+                if (orModerateCount > 0)
                     endgame = UpdOverallSuccess(endgame, GameEndType.OR_MODERATE);
             }
             if (orMinorTotal > 0)
             {
                 aResult.Add("Minor: " + sbOrMinor?.ToString());
-                if (orMinorCount >= orMinorTotal)
+                if (orMinorCount > 0)
                     endgame = UpdOverallSuccess(endgame, GameEndType.OR_MINOR);
             }
 

@@ -37,7 +37,7 @@ namespace ColonizationGame.ViewModels.Common
                     case ColonistType.Miner:
                         return @"pack://application:,,,/Images/Dwellings/colMiner.png";
                     case ColonistType.Trapper:
-                        return @"pack://application:,,,/Images/Dwellings/colMiner.png";
+                        return @"pack://application:,,,/Images/Dwellings/colTrapper.png";
                     case ColonistType.Woodsman:
                         return @"pack://application:,,,/Images/Dwellings/colWoodsman.png";
                     case ColonistType.Dreg:

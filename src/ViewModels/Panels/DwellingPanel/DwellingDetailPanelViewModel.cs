@@ -204,14 +204,17 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
         public ICommand MoveColonistCommand => new RelayCommand<MoveColonistRequest>(MoveColonist);
 
         /// <summary>
-        /// The colonist leaves the source before joining the target, so a move within one building
-        /// frees the slot first. A colonist taken from the labor pool leaves LaborPoolSlots.
+        /// The colonist leaves the source before joining the target. A colonist taken from the
+        /// labor pool leaves LaborPoolSlots. A target that cannot accept the colonist, such as a
+        /// full one or the one it is already in, leaves everything as it was.
         /// </summary>
         private void MoveColonist(MoveColonistRequest req)
         {
 
             // A move without a colonist or a target changes nothing.
             if (req.Colonist == null || req.TargetSlot == null)
+                return;
+            if (req.TargetSlot is IColonistDropTarget target && !target.CanAcceptColonist(req.Colonist))
                 return;
 
             // Remove from source
@@ -559,7 +562,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 
                 new CommodityEntryViewModel("Cigars",
                     _model.Cigars,
-                    prod.RawPotentialCigars ,
+                    prod.RawCigars ,
                     prod.RawPotentialCigars ,
                     _model.HasWorkersForOutput(CommodityType.Cigars)
                         && prod.Shortages.ContainsKey(CommodityType.Cigars)
@@ -568,7 +571,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 
                 new CommodityEntryViewModel("Rum",
                     _model.Rum,
-                    prod.RawPotentialRum,
+                    prod.RawRum,
                     prod.RawPotentialRum,
                     _model.HasWorkersForOutput(CommodityType.Rum)
                         && prod.Shortages.ContainsKey(CommodityType.Rum)

@@ -12,7 +12,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 {
     /// <summary>
     /// View model for one map tile. Display values are computed once into the cached fields, and
-    /// bindings see new values only after Refresh recomputes them.
+    /// bindings see new values only after Refresh, RefreshDwelling or a setter recomputes them.
     /// </summary>
     public sealed class TileViewModel : ViewModelBase
     {
@@ -213,6 +213,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
                 if (Model.Terrain != value)
                 {
                     Model.Terrain = value;
+                    RecomputeCache();
                     OnPropertyChanged(nameof(Terrain));
                     OnPropertyChanged(nameof(TerrainName));
                     OnPropertyChanged(nameof(BackgroundColor));
@@ -231,7 +232,7 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
                     Model.Visibility = value;
                     OnPropertyChanged(nameof(Visibility));
                     OnPropertyChanged(nameof(IsVisible));
-                    OnPropertyChanged(nameof(IsUnknown));
+                    Refresh();
                 }
             }
         }
@@ -245,6 +246,8 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 
         public void RefreshDwelling()
         {
+            RecomputeCache();
+            OnPropertyChanged(nameof(BackgroundColor));
             OnPropertyChanged(nameof(DwellingNameShort));
             OnPropertyChanged(nameof(HasDwelling));
             OnPropertyChanged(nameof(JobSlots));

@@ -309,15 +309,15 @@ namespace ColonizationGame.Models.Core
         }
 
         /// <summary>
-        /// Scans the fixed 15 x 40 grid (600 cells) as Map[row, column]. Null cells are skipped,
+        /// Scans the whole MapWidth x MapHeight grid as Map[r, c]. Null cells are skipped,
         /// and only Known tiles count.
         /// </summary>
         private static List<ColonizationGame.Models.Map.Tile> GetAllExploredSquares(GameState state)
         {
             var allExploredSquares = new List<ColonizationGame.Models.Map.Tile>();
-            for (int r = 0; r < 15; r++)
+            for (int r = 0; r < GameState.MapWidth; r++)
             {
-                for (int c = 0; c < 40; c++)
+                for (int c = 0; c < GameState.MapHeight; c++)
                 {
                     var tile = state.Map[r, c];
                     if (tile == null) continue;
@@ -331,9 +331,9 @@ namespace ColonizationGame.Models.Core
         private static List<ColonizationGame.Models.Map.Tile> GetAllSquares(GameState state)
         {
             var allSquares = new List<ColonizationGame.Models.Map.Tile>();
-            for (int r = 0; r < 15; r++)
+            for (int r = 0; r < GameState.MapWidth; r++)
             {
-                for (int c = 0; c < 40; c++)
+                for (int c = 0; c < GameState.MapHeight; c++)
                 {
                     var tile = state.Map[r, c];
                     if (tile != null)

@@ -163,10 +163,10 @@ namespace ColonizationGame.ViewModels.Panels.DwellingPanel
 
         private JobSlotViewModel BuildSlot(int row, int col, int tx, int ty)
         {
-            // The map is treated as 15 columns by 40 rows. An off-map neighbour becomes an empty
+            // The map is MapWidth columns by MapHeight rows. An off-map neighbour becomes an empty
             // Field slot, so the grid always has eight entries.
-            if (tx < 0 || tx >= 15 ||
-                ty < 0 || ty >= 40)
+            if (tx < 0 || tx >= GameState.MapWidth ||
+                ty < 0 || ty >= GameState.MapHeight)
             {
                 return new JobSlotViewModel(row, col, null, TerrainType.Field);
             }

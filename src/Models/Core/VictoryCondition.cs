@@ -268,7 +268,7 @@ namespace ColonizationGame.Models.Core
         /// </summary>
         private bool UpdProgress(GameState state, GameState.Side aSide, 
             bool aIsAnd, 
-            ref int orlossCount, ref int orlossTotal, ref System.Text.StringBuilder sbOrLoss, out string errmsg)
+            ref int count, ref int total, ref System.Text.StringBuilder sbProgress, out string errmsg)
         {
             string playerKey = GameState.GetPlayerKeyFromSideValue(aSide);
             errmsg = null;
@@ -284,21 +284,21 @@ namespace ColonizationGame.Models.Core
                     var allSquares = GetAllSquares(state);
                     allExploredSquares = GetAllExploredSquares(state);
 
-                     orlossTotal++;
+                     total++;
                     // Example: 95 known tiles against Int1 = 120 writes "Squares explored:
                     // 95/120", raises the total by 1 and leaves the count unchanged.
-                    AddMessage(aIsAnd, sbOrLoss, "Squares explored: " + allExploredSquares.Count + "/" + this.Int1);
+                    AddMessage(aIsAnd, sbProgress, "Squares explored: " + allExploredSquares.Count + "/" + this.Int1);
                     if (allExploredSquares.Count >= this.Int1)
-                        orlossCount++;
+                        count++;
                     return true;
 
 
                 case VictoryType.SURVIVEUNTIL:
-                    orlossTotal++;
-                    AddMessage(aIsAnd, sbOrLoss, "Survive Until Turn: " + state.TurnNumber + "/" + this.Int1);
+                    total++;
+                    AddMessage(aIsAnd, sbProgress, "Survive Until Turn: " + state.TurnNumber + "/" + this.Int1);
                     // The goal counts from the turn equal to Int1 onward.
                     if (state.TurnNumber >= this.Int1)
-                        orlossCount++;
+                        count++;
                     return true;
 
 
@@ -347,11 +347,11 @@ namespace ColonizationGame.Models.Core
         /// The separator goes only between entries, so one goal gives its bare message and two give
         /// "A   or   B".
         /// </summary>
-        private void AddMessage(bool aIsAnd, System.Text.StringBuilder sbOrLoss, string aMesg)
+        private void AddMessage(bool aIsAnd, System.Text.StringBuilder sbProgress, string aMesg)
         {
-            if (sbOrLoss.Length > 0)
-                sbOrLoss.Append((aIsAnd) ? "   and   " : "   or   ");
-            sbOrLoss.Append(aMesg);
+            if (sbProgress.Length > 0)
+                sbProgress.Append((aIsAnd) ? "   and   " : "   or   ");
+            sbProgress.Append(aMesg);
         }
 
         public override string ToString()
